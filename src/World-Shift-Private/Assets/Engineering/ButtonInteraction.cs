@@ -28,7 +28,7 @@ public class ButtonInteraction : MonoBehaviour
 
     public void PlayGame()
     {
-
+        SceneManager.LoadScene(gameScene);
     }
 
     public void Back()

@@ -17,6 +17,8 @@ public class ObjectColorSync : MonoBehaviour
     void Start()
     {
         colMan = FindObjectOfType<ColorManager>();
+        layer1 = colMan.player.layer1;
+        layer2 = colMan.player.layer2;
         if (gameObject.layer == layer1)
         {
             _renderer.color = colMan.colors.color1.value;
@@ -25,8 +27,5 @@ public class ObjectColorSync : MonoBehaviour
         {
         _renderer.color = colMan.colors.color2.value;
         }
-
-        layer1 = colMan.player.layer1;
-        layer2 = colMan.player.layer2;
     }
 }

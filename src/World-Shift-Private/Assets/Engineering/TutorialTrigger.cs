@@ -22,6 +22,7 @@ public class TutorialTrigger : MonoBehaviour
         {
             tutorialUI.SetActive(true);
             tutorialText.text = instructions;
+            audioSource.clip = pingClip;
             audioSource.Play();
         }
     }
