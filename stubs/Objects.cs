@@ -97,9 +97,9 @@ namespace UnityEngine
             }
             Time.deltaTime = deltaTime;
             Time.time += deltaTime;
-            foreach (var b in Behaviours().Where(b => !b.awoken)) { b.awoken = true; Send(b, "Awake"); }
-            foreach (var b in Behaviours().Where(b => !b.started)) { b.started = true; Send(b, "Start"); }
-            foreach (var b in Behaviours()) Send(b, "Update");
+            foreach (var b in Object.FindObjectsOfType<MonoBehaviour>().Where(b => !b.awoken)) { b.awoken = true; Send(b, "Awake"); }
+            foreach (var b in Object.FindObjectsOfType<MonoBehaviour>().Where(b => !b.started)) { b.started = true; Send(b, "Start"); }
+            foreach (var b in Object.FindObjectsOfType<MonoBehaviour>()) Send(b, "Update");
             foreach (var c in coroutines.Where(c => c.wake <= Time.time).ToList())
             {
                 coroutines.Remove(c);
@@ -143,9 +143,6 @@ namespace UnityEngine
             if (routine.MoveNext())
                 coroutines.Add((routine, Time.time + ((routine.Current as WaitForSeconds)?.seconds ?? 0)));
         }
-
-        static List<MonoBehaviour> Behaviours() =>
-            objects.Where(g => g.activeSelf).SelectMany(g => g.components).OfType<MonoBehaviour>().ToList();
 
         static void Send(MonoBehaviour target, string message, params object[] args) =>
             target.GetType().GetMethod(message, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic)?.Invoke(target, args);
