@@ -10,7 +10,7 @@ using Object = UnityEngine.Object;
 
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
 
-// One test a job of design.md, each through the example's scenes and the stand-in's host part.
+// One test a job of the game, each through the example's scenes and the stand-in's host part.
 public class JobTests
 {
     static readonly string Assets = Path.GetFullPath("../../../../src/World-Shift-Private/Assets", AppContext.BaseDirectory);
